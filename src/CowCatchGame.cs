@@ -24,15 +24,13 @@ namespace CowCatch
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferredBackBufferHeight = 720;
             // The cloud area in BackgroundScreen is hard-coded to this same 1280x720 size.
-            graphics.IsFullScreen = true;
+            graphics.IsFullScreen = false;
 
             // Gamer services must be running before SignedInGamer events and Gamer.SignedInGamers
             // are used.
             Components.Add(new GamerServicesComponent(this));
            
             SignedInGamer.SignedOut += new EventHandler<SignedOutEventArgs>(SignedInGamer_SignedOut);
-
-            base.Initialize();
 
             screenManager = new ScreenManager(this);
             Components.Add(screenManager);

@@ -205,7 +205,7 @@ namespace CowCatch
             SpriteFont titleFont = ScreenManager.TitleFont;
             SpriteFont font = ScreenManager.Font;
             // The alpha follows TransitionAlpha so the credits fade together with the screen.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
             Vector2 origin = new Vector2(0, 0);
 
             // Position Section
@@ -244,7 +244,7 @@ namespace CowCatch
             // the movement slow down as it nears the end).
             Vector2 titlePosition = new Vector2(100f, 50f);
             Vector2 titleOrigin = new Vector2(0, 0);
-            Color titleColor = new Color(250, 100, 110, TransitionAlpha);
+            Color titleColor = new Color(250, 100, 110, (int)TransitionAlpha);
             float titleScale = 1;
 
 			// The title rises by up to 100 px. At a transition position of 0.5 it sits 25 px above

@@ -151,11 +151,11 @@ namespace CowCatch
             SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
             SpriteFont titleFont = this.ScreenManager.TitleFont;
             SpriteFont menuFont = this.ScreenManager.Font;
-            Color color = new Color(255, 255, 255, this.TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)this.TransitionAlpha);
             Vector2 gameSummm = new Vector2(100, 160);
             Vector2 titleOrigin = new Vector2(100, 50);
             Vector2 rightStackOrigin = new Vector2(0, 0);
-            Color menuColor = new Color(250, 100, 110, TransitionAlpha);
+            Color menuColor = new Color(250, 100, 110, (int)TransitionAlpha);
             float scaleFactor = 1f;
             // Dim the game behind the popup to three quarters of the transition alpha.
             ScreenManager.FadeBackBufferToBlack(TransitionAlpha * 3 / 4);
@@ -199,11 +199,11 @@ namespace CowCatch
             }
             #endregion
 
-            spriteBatch.DrawString(menuFont, "Total Time: " + String.Format("{0:0}:{1:00}", cGamePlay.Time.Minutes, cGamePlay.Time.Seconds), new Vector2(100, 150), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Score: " + cGamePlay.Score, new Vector2(100, 190), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Highest Score Multiplier: x" + cGamePlay.HighestMultiplier, new Vector2(100, 230), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Cows Caught: " + cGamePlay.TotalCowsCaught, new Vector2(100, 270), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Powercows Caught: " + cGamePlay.TotalPowerCowsCaught, new Vector2(100, 310), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Time: " + String.Format("{0:0}:{1:00}", cGamePlay.Time.Minutes, cGamePlay.Time.Seconds), new Vector2(100, 150), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Score: " + cGamePlay.Score, new Vector2(100, 190), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Highest Score Multiplier: x" + cGamePlay.HighestMultiplier, new Vector2(100, 230), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Cows Caught: " + cGamePlay.TotalCowsCaught, new Vector2(100, 270), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Powercows Caught: " + cGamePlay.TotalPowerCowsCaught, new Vector2(100, 310), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
 
             #region draw high scores
             HighScores allHighScores = new HighScores();
@@ -229,8 +229,8 @@ namespace CowCatch
                         }
                         else
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
                         }
                         break;
                     case eGameType.Timed:
@@ -242,8 +242,8 @@ namespace CowCatch
                         }
                         else
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
                         }
                         break;
                     case eGameType.StandardHardcore:
@@ -255,8 +255,8 @@ namespace CowCatch
                         }
                         else
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
                         }
                         break;
                     case eGameType.TimedHardcore:
@@ -268,8 +268,8 @@ namespace CowCatch
                         }
                         else
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
                         }
                         break;
                 }

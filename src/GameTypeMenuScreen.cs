@@ -222,7 +222,7 @@ namespace CowCatch
             Vector2 titlePosition = new Vector2(100, 50);
             Vector2 titleOrigin = new Vector2(0, 0);
 
-            Color titleColor = new Color(250, 100, 110, TransitionAlpha);
+            Color titleColor = new Color(250, 100, 110, (int)TransitionAlpha);
             float titleScale = 1.0f;
 
             titlePosition.Y -= transitionOffset * 100;

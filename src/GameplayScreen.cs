@@ -212,7 +212,7 @@ namespace CowCatch
 
 				cGamePlay.Update(gameTime);
 
-				if (cGamePlay.GameType == eGameType.StandardNormal || cGamePlay.GameType == eGameType.StandardHardcore)
+				if (cGamePlay.GameType == eGameType.Standard || cGamePlay.GameType == eGameType.StandardHardcore)
 				{
 					cSpriteFont.DrawText(spriteFont, new Vector2(100, 40), "Score: " + cGamePlay.Score.ToString() + "  x" + cGamePlay.ComboCount);
 					cSpriteFont.DrawText(spriteFont, new Vector2(1000, 40), "Lives: " + cGamePlay.Lives.ToString());

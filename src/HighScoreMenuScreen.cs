@@ -249,7 +249,7 @@ namespace CowCatch
             Vector2 titlePosition = new Vector2(100, 50);
             Vector2 titleOrigin = new Vector2(0, 0);
 
-            Color titleColor = new Color(250, 100, 110, TransitionAlpha);
+            Color titleColor = new Color(250, 100, 110, (int)TransitionAlpha);
             float titleScale = 1.0f;
 
             titlePosition.Y -= transitionOffset * 100;
@@ -289,12 +289,12 @@ namespace CowCatch
             Color color = new Color(40, 40, 40, 175);
             spriteBatch.Draw(ScreenManager.BlankTexture, rectangle, color);
 
-            spriteBatch.DrawString(font, currentMenuEntryText + " High Scores", new Vector2(100 + 500, 160 - 15), new Color(255, 255, 255, TransitionAlpha), 0, titleOrigin, 0.7f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, currentMenuEntryText + " High Scores", new Vector2(100 + 500, 160 - 15), new Color(255, 255, 255, (int)TransitionAlpha), 0, titleOrigin, 0.7f, SpriteEffects.None, 0);
             for (int x = 0; x < 10; ++x)
             {
                 // Row y is 185 + 32 × index: row 1 sits at 185 and row 10 at 473. Ranks go at x
                 // 600, names at 645 and scores at 1010.
-                spriteBatch.DrawString(font, (x + 1) + ".", new Vector2(100 + 500, 160 + 25 + (x * 32)), new Color(255, 255, 255, TransitionAlpha), 0, titleOrigin, 0.7f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font, (x + 1) + ".", new Vector2(100 + 500, 160 + 25 + (x * 32)), new Color(255, 255, 255, (int)TransitionAlpha), 0, titleOrigin, 0.7f, SpriteEffects.None, 0);
 
                 switch (highScoreGameType)
                 {

@@ -250,7 +250,7 @@ namespace CowCatch
             // the movement slow down as it nears the end).
             Vector2 titlePosition = new Vector2(100f, 50f);
             Vector2 titleOrigin = new Vector2(0, 0);
-            Color titleColor = new Color(250, 100, 110, TransitionAlpha);
+            Color titleColor = new Color(250, 100, 110, (int)TransitionAlpha);
             float titleScale = 1;
             
             // Where the title should originate from!

@@ -205,7 +205,7 @@ namespace CowCatch
             // Fade the popup alpha during transitions.
             Color color = new Color(10, 10, 10, 170);
             // Only the text fades with the transition. The box keeps a fixed alpha of 170.
-            Color textColor = new Color(255, 255, 255, TransitionAlpha);
+            Color textColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             spriteBatch.Begin();
 
