@@ -35,7 +35,10 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class GamerPrivileges
     {
-        public bool AllowPurchaseContent { get; set; }
+        /// <summary>
+        /// A signed-in profile may buy content unless a test says otherwise.
+        /// </summary>
+        public bool AllowPurchaseContent { get; set; } = true;
     }
 
     public class Gamer
