@@ -21,7 +21,6 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public enum GamerPresenceMode
     {
-        None,
         AtMenu,
         InMenu,
         MainMenu,
@@ -107,11 +106,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         public SignedInGamer this[PlayerIndex index]
         {
             get { return gamers.Find(gamer => gamer.PlayerIndex == index); }
-        }
-
-        public int Count
-        {
-            get { return gamers.Count; }
         }
 
         internal void Add(SignedInGamer gamer)
