@@ -23,6 +23,14 @@ namespace CowCatch.Tests
         static GameplayScreen StartTimeAttack(GameDriver driver)
         {
             driver.StartToMainMenu();
+            return StartTimeAttackFromMenu(driver);
+        }
+
+        /// <summary>
+        /// From the main menu: Play Game, then Time Attack, where the trial selection starts.
+        /// </summary>
+        static GameplayScreen StartTimeAttackFromMenu(GameDriver driver)
+        {
             driver.Press(Keys.Enter);
             driver.UntilActive<GameTypeScreen>();
             driver.Press(Keys.Enter);
@@ -270,14 +278,6 @@ namespace CowCatch.Tests
                 driver.Frames(2);
                 Assert.IsType<PauseMenuScreen>(driver.Top);
             }
-        }
-
-        static void StartTimeAttackFromMenu(GameDriver driver)
-        {
-            driver.Press(Keys.Enter);
-            driver.UntilActive<GameTypeScreen>();
-            driver.Press(Keys.Enter);
-            driver.UntilActive<GameplayScreen>();
         }
 
         [Fact]
