@@ -199,11 +199,11 @@ namespace CowCatch
             }
             #endregion
 
-            spriteBatch.DrawString(menuFont, "Total Time: " + String.Format("{0:0}:{1:00}", cGamePlay.Time.Minutes, cGamePlay.Time.Seconds), new Vector2(100, 150), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Score: " + cGamePlay.Score, new Vector2(100, 190), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Highest Score Multiplier: x" + cGamePlay.HighestMultiplier, new Vector2(100, 230), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Cows Caught: " + cGamePlay.TotalCowsCaught, new Vector2(100, 270), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Powercows Caught: " + cGamePlay.TotalPowerCowsCaught, new Vector2(100, 310), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Time: " + String.Format("{0:0}:{1:00}", cGamePlay.Time.Minutes, cGamePlay.Time.Seconds), new Vector2(gameSummm.X, 150), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Score: " + cGamePlay.Score, new Vector2(gameSummm.X, 190), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Highest Score Multiplier: x" + cGamePlay.HighestMultiplier, new Vector2(gameSummm.X, 230), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Cows Caught: " + cGamePlay.TotalCowsCaught, new Vector2(gameSummm.X, 270), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Powercows Caught: " + cGamePlay.TotalPowerCowsCaught, new Vector2(gameSummm.X, 310), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
 
             #region draw high scores
             HighScores allHighScores = new HighScores();

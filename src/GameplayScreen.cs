@@ -30,7 +30,8 @@ namespace CowCatch
 		PlayerIndex currentPlayerIndex;
 
 		/// <summary>
-		/// The SignedIn handler attached here is detached only in Update's game-over branch.
+		/// The SignedIn handler attached here is detached in Update's game-over branch, and at the
+		/// latest when the screen is removed and unloads.
 		/// </summary>
 		public GameplayScreen( eGameType GameTypeIn)
 		{
@@ -116,6 +117,8 @@ namespace CowCatch
 		/// </summary>
 		public override void UnloadContent()
 		{
+			SignedInGamer.SignedIn -= new EventHandler<SignedInEventArgs>(SignedInGamer_SignedIn);
+			content.Unload();
 		}
 
 

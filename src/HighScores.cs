@@ -135,7 +135,7 @@ namespace CowCatch
 		}
         /// <summary>
         /// Fills every table with defaults from 10000 down to 1000 in steps of 1000 (index 0 gets
-        /// 10000, index 9 gets 1000). It also hooks DeviceChanged.
+        /// 10000, index 9 gets 1000). It also hooks DeviceChanged, once however often it runs.
         /// </summary>
         public static void Init()
         {
@@ -153,6 +153,8 @@ namespace CowCatch
                 timedHardcore[index] = null_score;
             }
 
+            StorageDevice.DeviceChanged -=
+                        new EventHandler<EventArgs>(StorageDevice_DeviceChanged);
             StorageDevice.DeviceChanged +=
                         new EventHandler<EventArgs>(StorageDevice_DeviceChanged);
         }
@@ -167,7 +169,7 @@ namespace CowCatch
             try
             {
                 // BeginShowSelector cannot open while the Guide is already showing, so the call is
-                // skipped in that case.
+                // skipped in that case, as it is after Load has opened its own selector.
                 if (!Guide.IsVisible)
                 {
                     Device = null;
@@ -175,8 +177,9 @@ namespace CowCatch
                     stateobj = "Location of High Scores";
                     Init();
                     Load();
-                    StorageDevice.BeginShowSelector(new AsyncCallback(GetDevice),
-                            stateobj);
+                    if (!Guide.IsVisible)
+                        StorageDevice.BeginShowSelector(new AsyncCallback(GetDevice),
+                                stateobj);
                 }
             }
             catch
@@ -236,24 +239,28 @@ namespace CowCatch
 
                 // Open the file
                 Stream stream = container.OpenFile(filename, FileMode.Open);
+                try
+                {
+                    // The HighScores type is serialized through its four public array properties.
+                    // Renaming or reordering them changes the file layout that existing saves must
+                    // match.
+                    XmlSerializer serializer = new XmlSerializer(typeof(HighScores));
 
-                // The HighScores type is serialized through its four public array properties.
-                // Renaming or reordering them changes the file layout that existing saves must
-                // match.
-                XmlSerializer serializer = new XmlSerializer(typeof(HighScores));
+                    HighScores temp_scores = (HighScores)serializer.Deserialize(stream);
 
-                HighScores temp_scores = (HighScores)serializer.Deserialize(stream);
+                    standard = temp_scores.Standard;
+                    timed = temp_scores.Timed;
+                    standardHardcore = temp_scores.StandardHardcore;
+                    timedHardcore = temp_scores.TimedHardcore;
+                }
+                finally
+                {
+                    // Close the file, even when it could not be read
+                    stream.Close();
 
-                standard = temp_scores.Standard;
-                timed = temp_scores.Timed;
-                standardHardcore = temp_scores.StandardHardcore;
-                timedHardcore = temp_scores.TimedHardcore;
-
-                // Close the file
-                stream.Close();
-
-                // Dispose the container
-                container.Dispose();
+                    // Dispose the container
+                    container.Dispose();
+                }
             }
             catch
             {
@@ -298,23 +305,35 @@ namespace CowCatch
 
                 string filename = "scores.sav";
 
-                // Check to see whether the save exists
-                if (container.FileExists(filename))
-                    // Delete the file so that we can start fresh
-                    container.DeleteFile(filename);
+                Stream stream = null;
+                try
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(HighScores));
 
-                // Create the file
-                Stream stream = container.CreateFile(filename);
+                    // The tables are serialized before the old save is deleted, so a failure keeps
+                    // it. A new instance is enough here because its properties expose the static
+                    // tables.
+                    MemoryStream buffer = new MemoryStream();
+                    serializer.Serialize(buffer, new HighScores());
 
-                XmlSerializer serializer = new XmlSerializer(typeof(HighScores));
+                    // Check to see whether the save exists
+                    if (container.FileExists(filename))
+                        // Delete the file so that we can start fresh
+                        container.DeleteFile(filename);
 
-                // A new instance is enough here because its properties expose the static tables.
-                serializer.Serialize(stream, new HighScores());
-                // Close the file
-                stream.Close();
+                    // Create the file
+                    stream = container.CreateFile(filename);
+                    buffer.WriteTo(stream);
+                }
+                finally
+                {
+                    // Close the file, even when the write failed
+                    if (stream != null)
+                        stream.Close();
 
-                // Dispose the container
-                container.Dispose();
+                    // Dispose the container
+                    container.Dispose();
+                }
             }
             catch
             {

@@ -47,9 +47,7 @@ namespace CowCatch
         public override void LoadContent()
         {
             musicVolumeLabel = AudioManager.MusicVolumeLevel;
-            // The SFX label always starts at Normal, whatever level the audio manager currently
-            // holds.
-            sfxVolumeLabel = cAudioManager.VolumeLevel.Normal;
+            sfxVolumeLabel = AudioManager.SFXVolumeLevel;
             SetMenuEntryText();
         }
 

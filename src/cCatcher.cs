@@ -86,9 +86,8 @@ namespace CowCatch
             // zero.
             if (thumbSticks.Left.X < 0.0f)
             {
-                // The edge is checked before moving, not after, so one stick step can carry the
-                // catcher past the limit. It is pulled back on the next call where the stick still
-                // points that way.
+                // The edge is checked before moving, and a stick step that carries the catcher
+                // past the limit stops it at the edge.
                 if (Position.X <= leftSide)
                 {
                     Position.X = leftSide;
@@ -96,16 +95,17 @@ namespace CowCatch
                 else
                 {
                     // Only a fully deflected stick reaches this branch. It moves by 35 per call,
-                    // since the squared value of -1 is still -1. Partial tilt moves linearly at up
-                    // to 20.
+                    // since the squared value of -1 is still -1. Partial tilt is squared, as on the
+                    // right, so 0.5 gives 0.25 * 20 = 5.
                     if (input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X <= -0.9999999999999999f)
                     {
                         Position.X += PowerCurve(input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X) * catcherSpeed;
                     }
                     else
                     {
-                        Position.X += input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X * 20.0f;
+                        Position.X += PowerCurve(input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X) * 20.0f;
                     }
+                    Position.X = Math.Max(Position.X, leftSide);
                 }
             }
             else if (input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X > 0.0f)
@@ -116,8 +116,8 @@ namespace CowCatch
                 }
                 else
                 {
-                    // This mirrors the left side with the curve swapped. A full tilt moves 35
-                    // linearly, and partial tilt is squared, so 0.5 gives 0.25 * 20 = 5.
+                    // This mirrors the left side. A full tilt moves 35, and partial tilt is
+                    // squared, so 0.5 gives 0.25 * 20 = 5.
                     if (input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X >= 0.9999999999999999f)
                     {
                         Position.X += input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X * catcherSpeed;
@@ -126,6 +126,7 @@ namespace CowCatch
                     {
                         Position.X += PowerCurve(input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X) * 20.0f;
                     }
+                    Position.X = Math.Min(Position.X, rightSide);
                 }
             }
             else

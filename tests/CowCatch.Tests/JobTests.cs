@@ -348,6 +348,15 @@ namespace CowCatch.Tests
                 Assert.Equal("SFX Volume: Soft", entries[1].Text);
                 Assert.Equal(0.5f, driver.CategoryVolume("sfxCategory"));
 
+                // Opened again, Options shows the level set and cycles on from it.
+                driver.Press(Keys.Escape);
+                driver.UntilActive<MainMenuScreen>();
+                driver.Press(Keys.Enter);
+                entries = GameDriver.Private<List<MenuEntry>>(driver.UntilActive<OptionsMenuScreen>(), "menuEntries");
+                Assert.Equal("SFX Volume: Soft", entries[1].Text);
+                driver.Press(Keys.Down, Keys.Enter);
+                Assert.Equal("SFX Volume: Mute", entries[1].Text);
+
                 // The saved table comes back, and a changed one in memory is reset.
                 new HighScores().UpdateHighScores(eGameType.Standard, 20000);
                 Assert.True(File.Exists(save));

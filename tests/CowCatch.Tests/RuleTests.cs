@@ -258,6 +258,24 @@ namespace CowCatch.Tests
         }
     }
 
+    public class CatcherTests
+    {
+        [Fact]
+        public void TheStickTiltedAlikeMovesTheCatcherAlikeEitherWay()
+        {
+            cCatcher catcher = new cCatcher { Position = new Vector2(500, 590), Size = new Vector2(160, 72), AllowedArea = new Rectangle(40, 0, 1190, 720) };
+            InputState input = new InputState();
+
+            input.CurrentGamePadStates[0] = new GamePadState(new GamePadThumbSticks(new Vector2(-0.5f, 0), Vector2.Zero), new GamePadTriggers(), new GamePadButtons(), new GamePadDPad());
+            catcher.ControlCatcher(input, 0);
+            Assert.Equal(495f, catcher.Position.X);
+
+            input.CurrentGamePadStates[0] = new GamePadState(new GamePadThumbSticks(new Vector2(0.5f, 0), Vector2.Zero), new GamePadTriggers(), new GamePadButtons(), new GamePadDPad());
+            catcher.ControlCatcher(input, 0);
+            Assert.Equal(500f, catcher.Position.X);
+        }
+    }
+
     public class ScreenTests
     {
         class ProbeScreen : GameScreen
