@@ -283,44 +283,44 @@ namespace CowCatch
             // This band is 380 px tall from y 140 across the full viewport width. It is drawn
             // after the entries and before the credits, so with default SpriteBatch ordering it
             // covers the entries and the credits sit on top of it.
-            Rectangle titleSafe = new Rectangle(0, 140, ScreenManager.GraphicsDevice.Viewport.Width, 380);
-            Color color2 = new Color(40, 40, 40, 175);
+            Rectangle backdrop = new Rectangle(0, 140, ScreenManager.GraphicsDevice.Viewport.Width, 380);
+            Color backdropColor = new Color(40, 40, 40, 175);
 
-            spriteBatch.Draw(ScreenManager.BlankTexture, titleSafe, color2);
+            spriteBatch.Draw(ScreenManager.BlankTexture, backdrop, backdropColor);
 
             // CREDITS SECTION - Creators
             string creator1 = "Alex Doe\nSam Roe";
             // Each heading (scale .8) has its names 35 px below it (scale .7). This first block
             // has two name lines, so the next heading is 110 px down rather than the usual 80.
-            Vector2 creatorso = new Vector2(100f, 160f);
-            Vector2 creatorpo = new Vector2(100f, 195f);
+            Vector2 headingPosition1 = new Vector2(100f, 160f);
+            Vector2 creatorPosition1 = new Vector2(100f, 195f);
             string creator2 = "Chris Poe";
-            Vector2 creatorso2 = new Vector2(100f, 270f);
-            Vector2 creatorpo2 = new Vector2(100f, 305f);
+            Vector2 headingPosition2 = new Vector2(100f, 270f);
+            Vector2 creatorPosition2 = new Vector2(100f, 305f);
             string creator3 = "Dana Moe";
-            Vector2 creatorso3 = new Vector2(100f, 350f);
-            Vector2 creatorpo3 = new Vector2(100f, 385f);
+            Vector2 headingPosition3 = new Vector2(100f, 350f);
+            Vector2 creatorPosition3 = new Vector2(100f, 385f);
             string creator4 = "Lee Coe";
-            Vector2 creatorso4 = new Vector2(100f, 430f);
-            Vector2 creatorpo4 = new Vector2(100f, 465f);
+            Vector2 headingPosition4 = new Vector2(100f, 430f);
+            Vector2 creatorPosition4 = new Vector2(100f, 465f);
 
             // Generic Message
             string message = "";
-            Vector2 messageoPosition = new Vector2(100f, 600f);
+            Vector2 messagePosition = new Vector2(100f, 600f);
 
-            spriteBatch.DrawString(font, "DESIGN & PROGRAMMING", creatorso, color, 0, origin, .8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(font, creator1, creatorpo, color, 0, origin, .7f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, "DESIGN & PROGRAMMING", headingPosition1, color, 0, origin, .8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, creator1, creatorPosition1, color, 0, origin, .7f, SpriteEffects.None, 0);
 
-            spriteBatch.DrawString(font, "PRODUCTION", creatorso2, color, 0, origin, .8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(font, creator2, creatorpo2, color, 0, origin, .7f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, "PRODUCTION", headingPosition2, color, 0, origin, .8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, creator2, creatorPosition2, color, 0, origin, .7f, SpriteEffects.None, 0);
 
-            spriteBatch.DrawString(font, "MEDIA ARTIST", creatorso3, color, 0, origin, .8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(font, creator3, creatorpo3, color, 0, origin, .7f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, "MEDIA ARTIST", headingPosition3, color, 0, origin, .8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, creator3, creatorPosition3, color, 0, origin, .7f, SpriteEffects.None, 0);
 
-            spriteBatch.DrawString(font, "ADDITIONAL GRAPHICS", creatorso4, color, 0, origin, .8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(font, creator4, creatorpo4, color, 0, origin, .7f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, "ADDITIONAL GRAPHICS", headingPosition4, color, 0, origin, .8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, creator4, creatorPosition4, color, 0, origin, .7f, SpriteEffects.None, 0);
 
-            spriteBatch.DrawString(font, message, messageoPosition, color, 0, origin, .5f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(font, message, messagePosition, color, 0, origin, .5f, SpriteEffects.None, 0);
 
             spriteBatch.End();
         }

@@ -152,7 +152,7 @@ namespace CowCatch
             SpriteFont titleFont = this.ScreenManager.TitleFont;
             SpriteFont menuFont = this.ScreenManager.Font;
             Color color = new Color(255, 255, 255, (int)this.TransitionAlpha);
-            Vector2 gameSummm = new Vector2(100, 160);
+            Vector2 summaryPosition = new Vector2(100, 160);
             Vector2 titleOrigin = new Vector2(100, 50);
             Vector2 rightStackOrigin = new Vector2(0, 0);
             Color menuColor = new Color(250, 100, 110, (int)TransitionAlpha);
@@ -166,11 +166,11 @@ namespace CowCatch
 
             if (ScreenState == ScreenState.TransitionOn)
             {
-                gameSummm.X -= (float)(d * 256);
+                summaryPosition.X -= (float)(d * 256);
             }
             else
             {
-                gameSummm.X += (float)(d * 512);
+                summaryPosition.X += (float)(d * 512);
             }
 
             spriteBatch.Begin();
@@ -199,11 +199,11 @@ namespace CowCatch
             }
             #endregion
 
-            spriteBatch.DrawString(menuFont, "Total Time: " + String.Format("{0:0}:{1:00}", cGamePlay.Time.Minutes, cGamePlay.Time.Seconds), new Vector2(gameSummm.X, 150), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Score: " + cGamePlay.Score, new Vector2(gameSummm.X, 190), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Highest Score Multiplier: x" + cGamePlay.HighestMultiplier, new Vector2(gameSummm.X, 230), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Cows Caught: " + cGamePlay.TotalCowsCaught, new Vector2(gameSummm.X, 270), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Powercows Caught: " + cGamePlay.TotalPowerCowsCaught, new Vector2(gameSummm.X, 310), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Time: " + String.Format("{0:0}:{1:00}", cGamePlay.Time.Minutes, cGamePlay.Time.Seconds), new Vector2(summaryPosition.X, 150), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Score: " + cGamePlay.Score, new Vector2(summaryPosition.X, 190), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Highest Score Multiplier: x" + cGamePlay.HighestMultiplier, new Vector2(summaryPosition.X, 230), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Cows Caught: " + cGamePlay.TotalCowsCaught, new Vector2(summaryPosition.X, 270), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Powercows Caught: " + cGamePlay.TotalPowerCowsCaught, new Vector2(summaryPosition.X, 310), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
 
             #region draw high scores
             HighScores allHighScores = new HighScores();

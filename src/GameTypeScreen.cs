@@ -61,7 +61,7 @@ namespace CowCatch
         /// Returns the gamertag of the gamer signed in on the given controller, or null when no
         /// signed-in gamer uses that index.
         /// </summary>
-        private string IsLoggedInPlayer(PlayerIndex playerIndex)
+        private string GetSignedInGamertag(PlayerIndex playerIndex)
         {
             foreach (SignedInGamer gamer in SignedInGamer.SignedInGamers)
             {
@@ -103,7 +103,7 @@ namespace CowCatch
                 AudioManager.StopMusicCue();
                 // The gamertag is looked up for the controller that made the selection. Without a
                 // signed-in gamer on that index, scores are recorded under "Player".
-                string gamertag = IsLoggedInPlayer(e.PlayerIndex);
+                string gamertag = GetSignedInGamertag(e.PlayerIndex);
                 if (gamertag != null)
                 {
                     cGamePlay.Player = gamertag;
@@ -137,7 +137,7 @@ namespace CowCatch
             {
                 currentGameType = eGameType.StandardHardcore;
                 AudioManager.StopMusicCue();
-                string gamertag = IsLoggedInPlayer(e.PlayerIndex);
+                string gamertag = GetSignedInGamertag(e.PlayerIndex);
                 if (gamertag != null)
                 {
                     cGamePlay.Player = gamertag;
@@ -158,7 +158,7 @@ namespace CowCatch
         {
             currentGameType = eGameType.Timed;
             AudioManager.StopMusicCue();
-            string gamertag = IsLoggedInPlayer(e.PlayerIndex);
+            string gamertag = GetSignedInGamertag(e.PlayerIndex);
             if (gamertag != null)
             {
                 cGamePlay.Player = gamertag;
@@ -191,7 +191,7 @@ namespace CowCatch
             {
                 currentGameType = eGameType.TimedHardcore;
                 AudioManager.StopMusicCue();
-                string gamertag = IsLoggedInPlayer(e.PlayerIndex);
+                string gamertag = GetSignedInGamertag(e.PlayerIndex);
                 if (gamertag != null)
                 {
                     cGamePlay.Player = gamertag;

@@ -157,7 +157,7 @@ namespace CowCatch
 				{
 					// If no gamer is signed in on the controlling pad, the score is recorded under
 					// "Player".
-					string playerName = IsLoggedInPlayer(currentPlayerIndex);
+					string playerName = GetSignedInGamertag(currentPlayerIndex);
 
 					if (playerName != null)
 					{
@@ -310,7 +310,7 @@ namespace CowCatch
 		/// Returns the gamertag of the gamer signed in on the given pad, or null when there is
 		/// none.
 		/// </summary>
-		string IsLoggedInPlayer(PlayerIndex playerIndex)
+		string GetSignedInGamertag(PlayerIndex playerIndex)
 		{
 			foreach (SignedInGamer gamer in Gamer.SignedInGamers)
 			{

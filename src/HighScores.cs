@@ -139,18 +139,18 @@ namespace CowCatch
         /// </summary>
         public static void Init()
         {
-            HighScore null_score;
+            HighScore default_score;
 
             for (int index = 0; index < 10; ++index)
             {
-                null_score = new HighScore();
-                null_score.Player = "Player";
-                null_score.Score = (10 - index) * 1000;
+                default_score = new HighScore();
+                default_score.Player = "Player";
+                default_score.Score = (10 - index) * 1000;
 
-                standard[index] = null_score;
-                timed[index] = null_score;
-                standardHardcore[index] = null_score;
-                timedHardcore[index] = null_score;
+                standard[index] = default_score;
+                timed[index] = default_score;
+                standardHardcore[index] = default_score;
+                timedHardcore[index] = default_score;
             }
 
             StorageDevice.DeviceChanged -=
@@ -421,11 +421,11 @@ namespace CowCatch
                             temp[shift_index + 1] = highScores[shift_index];
                     }
                     // Now put in the new score
-                    HighScore null_score = new HighScore();
-                    null_score.Player = cGamePlay.Player;
-                    null_score.Score = score;
+                    HighScore new_score = new HighScore();
+                    new_score.Player = cGamePlay.Player;
+                    new_score.Score = score;
 
-                    temp[index] = null_score;
+                    temp[index] = new_score;
                     
                     // Exit the loop
                     break;

@@ -21,7 +21,7 @@ namespace CowCatch
         /// <summary>
         /// When true, Draw darkens whatever screens lie beneath this popup.
         /// </summary>
-        bool fadeBackround;
+        bool fadeBackground;
         bool showPurchaseButton;
         Texture2D gradientTexture;
 
@@ -58,7 +58,7 @@ namespace CowCatch
         /// </summary>
         public MessageBoxScreen(string message, bool fadeBackgroundIn)
         {
-            fadeBackround = fadeBackgroundIn;
+            fadeBackground = fadeBackgroundIn;
             this.message = message;
 
             // The popup fades in and out over 0.2 seconds each way.
@@ -176,7 +176,7 @@ namespace CowCatch
             SpriteFont font = ScreenManager.Font;
 
             // Darkens the screens below at one third of the transition alpha.
-            if (fadeBackround)
+            if (fadeBackground)
             {
                 // Darken down any other screens that were drawn beneath the popup.
                 this.ScreenManager.FadeBackBufferToBlack(TransitionAlpha / 3);

@@ -89,10 +89,10 @@ namespace CowCatch
             // The starting cloud count is random between 2 and cloudCount - 1. This requires
             // cloudCount to be at least 3, or Random.Next throws because its min would exceed its
             // max.
-            int difference = cUtility.RandomRange(2, cloudCount - 1);
+            int initialCount = cUtility.RandomRange(2, cloudCount - 1);
             int random;
 
-            for (int i = 0; i < difference; i++)
+            for (int i = 0; i < initialCount; i++)
             {
                 cSprite sprite = new cSprite();
                 // The vertical band is 90 to 250 and the speed is 10 to 25. Both bounds are

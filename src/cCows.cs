@@ -168,17 +168,17 @@ namespace CowCatch
         /// <returns>Returns an array of Vector2 positions</returns>
         public Vector2[] GetPowerCowsPositions()
         {
-            List<Vector2> marray = new List<Vector2>();
+            List<Vector2> positions = new List<Vector2>();
             for (int x = 0; x < cows.Count; x++)
             {
                 if (cows[x].PowerUp > 0)
                 {
                     // The particle position is 5 px above each power cow.
-                    marray.Add(new Vector2(cows[x].Position.X, cows[x].Position.Y - 5));
+                    positions.Add(new Vector2(cows[x].Position.X, cows[x].Position.Y - 5));
                 }
             }
             // Return array
-            return marray.ToArray();
+            return positions.ToArray();
         }
         #endregion
         #region Draw
@@ -209,17 +209,15 @@ namespace CowCatch
                         AudioManager.PlaySFXCue("cowmoo");
                         // Power cows score with the flag set, and their floating text also shows
                         // the current combo count.
-                        int marray = cGamePlay.ScoreCatch(true);
-                        Vector2 m = font.MeasureString(marray.ToString());
-                        Vector2 arrayString = new Vector2(cows[i].Position.X - 30, cows[i].Position.Y - 30);
-                        cSpriteFontFloating.DrawText(font, arrayString, marray.ToString() + " x" + cGamePlay.ComboCount, Color.White);
+                        int points = cGamePlay.ScoreCatch(true);
+                        Vector2 textPosition = new Vector2(cows[i].Position.X - 30, cows[i].Position.Y - 30);
+                        cSpriteFontFloating.DrawText(font, textPosition, points.ToString() + " x" + cGamePlay.ComboCount, Color.White);
                     }
                     else
                     {
-                        int marray = cGamePlay.ScoreCatch(false);
-                        Vector2 m = font.MeasureString(marray.ToString());
-                        Vector2 arrayString = new Vector2(cows[i].Position.X - 25, cows[i].Position.Y - 30);
-                        cSpriteFontFloating.DrawText(font, arrayString, marray.ToString(), Color.White);
+                        int points = cGamePlay.ScoreCatch(false);
+                        Vector2 textPosition = new Vector2(cows[i].Position.X - 25, cows[i].Position.Y - 30);
+                        cSpriteFontFloating.DrawText(font, textPosition, points.ToString(), Color.White);
                     }
                     AudioManager.PlaySFXCue("haywagonrustle");
                     // RemoveAt shifts the next cow into slot i, and i++ then passes over it, so

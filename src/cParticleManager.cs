@@ -355,9 +355,9 @@ namespace CowCatch
 
         static public Vector2 EmitterLocation { get; set; }
 
-        public cParticleBeam(Texture2D SplashIn)
+        public cParticleBeam(Texture2D BeamIn)
         {
-            beamTexture = SplashIn;
+            beamTexture = BeamIn;
             particles = new List<cParticle>();
         }
 
