@@ -151,7 +151,6 @@ namespace CowCatch
             SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
             SpriteFont titleFont = this.ScreenManager.TitleFont;
             SpriteFont menuFont = this.ScreenManager.Font;
-            Color color = new Color(255, 255, 255, (int)this.TransitionAlpha);
             Vector2 summaryPosition = new Vector2(100, 160);
             Vector2 titleOrigin = new Vector2(100, 50);
             Vector2 rightStackOrigin = new Vector2(0, 0);

@@ -302,7 +302,7 @@ namespace CowCatch
 		{
 			if (e.Gamer.PlayerIndex == ControllingPlayer)
 			{
-				cGamePlay.Player = e.Gamer.Gamertag.ToString();
+				cGamePlay.Player = e.Gamer.Gamertag;
 			}
 		}
 

@@ -62,10 +62,10 @@ namespace CowCatch
         #region Handle Input
         void MusicVolumeMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            // Each selection advances to the next enum value. Any value whose int is above 2 wraps
-            // back to Normal, so the cycle goes through the values 0 to 2 in turn.
+            // Each selection advances to the next level. A step past Mute wraps back to Normal, so
+            // the cycle goes Normal, Soft, Mute in turn.
             musicVolumeLabel++;
-            if ((int)musicVolumeLabel > 2)
+            if (musicVolumeLabel > cAudioManager.VolumeLevel.Mute)
             {
                 musicVolumeLabel = cAudioManager.VolumeLevel.Normal;
             }
@@ -82,7 +82,7 @@ namespace CowCatch
         {
             // This uses the same cycle and wrap as the music volume entry.
             sfxVolumeLabel++;
-            if ((int)sfxVolumeLabel > 2)
+            if (sfxVolumeLabel > cAudioManager.VolumeLevel.Mute)
             {
                 sfxVolumeLabel = cAudioManager.VolumeLevel.Normal;
             }

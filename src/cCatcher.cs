@@ -97,7 +97,7 @@ namespace CowCatch
                     // Only a fully deflected stick reaches this branch. It moves by 35 per call,
                     // since the squared value of -1 is still -1. Partial tilt is squared, as on the
                     // right, so 0.5 gives 0.25 * 20 = 5.
-                    if (input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X <= -0.9999999999999999f)
+                    if (input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X <= -1.0f)
                     {
                         Position.X += PowerCurve(input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X) * catcherSpeed;
                     }
@@ -118,7 +118,7 @@ namespace CowCatch
                 {
                     // This mirrors the left side. A full tilt moves 35, and partial tilt is
                     // squared, so 0.5 gives 0.25 * 20 = 5.
-                    if (input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X >= 0.9999999999999999f)
+                    if (input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X >= 1.0f)
                     {
                         Position.X += input.CurrentGamePadStates[controllingPlayer].ThumbSticks.Left.X * catcherSpeed;
                     }

@@ -118,7 +118,7 @@ namespace CowCatch
                 }
 
                 // Initial clouds are scattered across the whole area, not placed at an edge.
-                sprite.Position.X = cUtility.RandomRange((int)sprite.AllowedArea.Left, (int)sprite.AllowedArea.Right);
+                sprite.Position.X = cUtility.RandomRange(sprite.AllowedArea.Left, sprite.AllowedArea.Right);
 
                 clouds.Add(sprite);
             }

@@ -126,7 +126,7 @@ namespace CowCatch
             Color color = Color.White;
             // Multiplying a Color scales all four channels. This gives a 35% strength,
             // premultiplied-alpha tint.
-            color *= (float).35;
+            color *= .35f;
             float size = (float)cUtility.RandomDouble();
             int ttl = 8;
 
@@ -260,7 +260,7 @@ namespace CowCatch
             // 0.25 gives -0.1.
             float angularVelocity = 0.2f * (float)(cUtility.RandomDouble() * 2 - 1);
             Color color = Color.White;
-            color *= (float).5;
+            color *= .5f;
             float size = .53f;
             int ttl = 10 + cUtility.RandomRange(0, 15);
 
@@ -328,7 +328,7 @@ namespace CowCatch
             // Every puff starts at a random rotation and turns 0.4 radians per update.
             float angularVelocity = .4f;
             Color color = Color.White;
-            color *= (float).35;
+            color *= .35f;
             float size = 1;
             int ttl = cUtility.RandomRange(15, 22);
 
