@@ -152,8 +152,8 @@ namespace CowCatch
             SpriteFont titleFont = this.ScreenManager.TitleFont;
             SpriteFont menuFont = this.ScreenManager.Font;
             Vector2 summaryPosition = new Vector2(100, 160);
-            Vector2 titleOrigin = new Vector2(100, 50);
-            Vector2 rightStackOrigin = new Vector2(0, 0);
+            Vector2 titlePosition = new Vector2(100, 50);
+            Vector2 origin = new Vector2(0, 0);
             Color menuColor = new Color(250, 100, 110, (int)TransitionAlpha);
             float scaleFactor = 1f;
             // Dim the game behind the popup to three quarters of the transition alpha.
@@ -174,8 +174,8 @@ namespace CowCatch
 
             spriteBatch.Begin();
 
-            titleOrigin.Y -= (float)(d * 100);
-            spriteBatch.DrawString(titleFont, menuTitle, titleOrigin, menuColor, 0, rightStackOrigin, scaleFactor, SpriteEffects.None, 0);
+            titlePosition.Y -= (float)(d * 100);
+            spriteBatch.DrawString(titleFont, menuTitle, titlePosition, menuColor, 0, origin, scaleFactor, SpriteEffects.None, 0);
 
             Vector2 aLocation = new Vector2(795, 570);
             Vector2 bLocation = new Vector2(1015, 570);
@@ -183,9 +183,9 @@ namespace CowCatch
             Vector2 cancelTextLocation = new Vector2(1090, 588);
 
             spriteBatch.Draw(ScreenManager.A_Button, aLocation, Color.White);
-            spriteBatch.DrawString(menuFont, "Accept", acceptTextLocation, Color.White, 0, rightStackOrigin, 0.9f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Accept", acceptTextLocation, Color.White, 0, origin, 0.9f, SpriteEffects.None, 0);
             spriteBatch.Draw(ScreenManager.B_Button, bLocation, Color.White);
-            spriteBatch.DrawString(menuFont, "Cancel", cancelTextLocation, Color.White, 0, rightStackOrigin, 0.9f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Cancel", cancelTextLocation, Color.White, 0, origin, 0.9f, SpriteEffects.None, 0);
 
             #region draw xbox live marketplace text
             if (Guide.IsTrialMode == true)
@@ -194,25 +194,25 @@ namespace CowCatch
                 Vector2 purchaseTextLocation = new Vector2(175, 588);
 
                 spriteBatch.Draw(ScreenManager.X_Button, xLocation, Color.White);
-                spriteBatch.DrawString(menuFont, "Purchase in Marketplace", purchaseTextLocation, Color.White, 0, rightStackOrigin, 0.9f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(menuFont, "Purchase in Marketplace", purchaseTextLocation, Color.White, 0, origin, 0.9f, SpriteEffects.None, 0);
             }
             #endregion
 
-            spriteBatch.DrawString(menuFont, "Total Time: " + String.Format("{0:0}:{1:00}", cGamePlay.Time.Minutes, cGamePlay.Time.Seconds), new Vector2(summaryPosition.X, 150), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Score: " + cGamePlay.Score, new Vector2(summaryPosition.X, 190), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Highest Score Multiplier: x" + cGamePlay.HighestMultiplier, new Vector2(summaryPosition.X, 230), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Cows Caught: " + cGamePlay.TotalCowsCaught, new Vector2(summaryPosition.X, 270), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(menuFont, "Total Powercows Caught: " + cGamePlay.TotalPowerCowsCaught, new Vector2(summaryPosition.X, 310), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Time: " + String.Format("{0:0}:{1:00}", cGamePlay.Time.Minutes, cGamePlay.Time.Seconds), new Vector2(summaryPosition.X, 150), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Score: " + cGamePlay.Score, new Vector2(summaryPosition.X, 190), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Highest Score Multiplier: x" + cGamePlay.HighestMultiplier, new Vector2(summaryPosition.X, 230), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Cows Caught: " + cGamePlay.TotalCowsCaught, new Vector2(summaryPosition.X, 270), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, "Total Powercows Caught: " + cGamePlay.TotalPowerCowsCaught, new Vector2(summaryPosition.X, 310), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.8f, SpriteEffects.None, 0);
 
             #region draw high scores
             HighScores allHighScores = new HighScores();
-            spriteBatch.DrawString(menuFont, gameTypeText + " High Scores", new Vector2(610, 150), menuColor, 0, rightStackOrigin, 0.8f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(menuFont, gameTypeText + " High Scores", new Vector2(610, 150), menuColor, 0, origin, 0.8f, SpriteEffects.None, 0);
 
             bool isFirstHighScore = false;
             // Assumes each score table holds at least ten entries.
             for (int i = 0; i < 10; i++)
             {
-                spriteBatch.DrawString(menuFont, (i + 1) + ".", new Vector2(610, 200 + (i * 32)), menuColor, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(menuFont, (i + 1) + ".", new Vector2(610, 200 + (i * 32)), menuColor, 0, origin, 0.7f, SpriteEffects.None, 0);
 
                 switch (highScoreGameType)
                 {
@@ -222,53 +222,53 @@ namespace CowCatch
                         // that gets marked.
                         if(IsHighScore(allHighScores.Standard[i].Score) && !isFirstHighScore)
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Player, new Vector2(655, 200 + (i * 32)), Color.Yellow, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), Color.Yellow, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Player, new Vector2(655, 200 + (i * 32)), Color.Yellow, 0, origin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), Color.Yellow, 0, origin, 0.7f, SpriteEffects.None, 0);
                             isFirstHighScore = true;
                         }
                         else
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Standard[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.7f, SpriteEffects.None, 0);
                         }
                         break;
                     case eGameType.Timed:
                         if (IsHighScore(allHighScores.Timed[i].Score) && !isFirstHighScore)
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Player, new Vector2(655, 200 + (i * 32)), Color.Yellow, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), Color.Yellow, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Player, new Vector2(655, 200 + (i * 32)), Color.Yellow, 0, origin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), Color.Yellow, 0, origin, 0.7f, SpriteEffects.None, 0);
                             isFirstHighScore = true;
                         }
                         else
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.Timed[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.7f, SpriteEffects.None, 0);
                         }
                         break;
                     case eGameType.StandardHardcore:
                         if (IsHighScore(allHighScores.StandardHardcore[i].Score) && !isFirstHighScore)
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Player, new Vector2(655, 200 + (i * 32)), Color.Yellow, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), Color.Yellow, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Player, new Vector2(655, 200 + (i * 32)), Color.Yellow, 0, origin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), Color.Yellow, 0, origin, 0.7f, SpriteEffects.None, 0);
                             isFirstHighScore = true;
                         }
                         else
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.StandardHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.7f, SpriteEffects.None, 0);
                         }
                         break;
                     case eGameType.TimedHardcore:
                         if (IsHighScore(allHighScores.TimedHardcore[i].Score) && !isFirstHighScore)
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Player, new Vector2(655, 200 + (i * 32)), Color.Yellow, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), Color.Yellow, 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Player, new Vector2(655, 200 + (i * 32)), Color.Yellow, 0, origin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), Color.Yellow, 0, origin, 0.7f, SpriteEffects.None, 0);
                             isFirstHighScore = true;
                         }
                         else
                         {
-                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
-                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, rightStackOrigin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Player, new Vector2(655, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.7f, SpriteEffects.None, 0);
+                            spriteBatch.DrawString(menuFont, allHighScores.TimedHardcore[i].Score.ToString(), new Vector2(1020, 200 + (i * 32)), new Color(255, 255, 255, (int)this.TransitionAlpha), 0, origin, 0.7f, SpriteEffects.None, 0);
                         }
                         break;
                 }
